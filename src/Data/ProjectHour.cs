@@ -1,0 +1,10 @@
+namespace PPMAdv.Data
+{
+	/// <summary>
+	/// Declares no members, so an instance holds no data.
+	/// </summary>
+	public class ProjectHour
+	{
+
+	}
+}
