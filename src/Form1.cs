@@ -63,7 +63,7 @@ namespace PPMAdv
 				// find out where program is executing from
 				// since the database resides in the same directory, we can
 				// ..also use it to find database files
-				String startPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+				String startPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
               
 				// if database doesn't exist, create one
 				if(!File.Exists(startPath + @"\D0"))
@@ -704,7 +704,7 @@ namespace PPMAdv
 			if(MessageBox.Show("You are about to create new database with empty password.\n\nALL DATA IN THE EXISTING DATABASE WILL BE LOST.\n\nAre you sure?","PPM - Reset Password",MessageBoxButtons.YesNo,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button2)==DialogResult.Yes)
 			{
 				// get the current dir for our application
-				string startPath=Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+				string startPath=Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
 				// create new database
 				dataEngine=new DataEngine();

@@ -1451,6 +1451,7 @@ namespace PPMAdv
 			// state the input is saved and the close is cancelled further down.
 			if (this.pseudoModalDialogState == 0) // Close form
 			{
+				if (this.DialogResult == DialogResult.None) this.DialogResult = DialogResult.OK;
 				return;
 			}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using PPMAdv.Resources;
 using Microsoft.WindowsCE.Forms;
 
 namespace PPMAdv
@@ -232,6 +231,7 @@ namespace PPMAdv
             this.Menu = this.mainMenu1;
             this.Text = "PPM - Export";
             this.Load += new System.EventHandler(this.frmExport_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.frmExport_Closing);
         }
         #endregion
 
@@ -244,6 +244,14 @@ namespace PPMAdv
             this.DialogResult = DialogResult.Cancel;
             Close();
         }			
+
+        /// <summary>
+        /// The device's (ok) button closes the dialog with OK; Cancel has set its result already.
+        /// </summary>
+        private void frmExport_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        {
+            if (this.DialogResult == DialogResult.None) this.DialogResult = DialogResult.OK;
+        }
 
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using PPMAdv.Resources;
 
 namespace PPMAdv
 {
@@ -86,6 +85,7 @@ namespace PPMAdv
             this.Menu = this.menuMain;
             this.Text = "PPM - Password";
             this.Load += new System.EventHandler(this.frmGetPassword_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.frmGetPassword_Closing);
         }
 		#endregion
 
@@ -99,6 +99,14 @@ namespace PPMAdv
 		{
 			// Focus goes to the box on load so the user can type without tapping it first.
 			txtPassword.Focus();
+		}
+
+		/// <summary>
+		/// The device's (ok) button closes the dialog with OK; Cancel has set its result already.
+		/// </summary>
+		private void frmGetPassword_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		{
+			if (this.DialogResult == DialogResult.None) this.DialogResult = DialogResult.OK;
 		}
 
 	}

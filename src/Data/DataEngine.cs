@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Text;
+using PPMAdv.Data.Basic;
 
 namespace PPMAdv.Data
 {

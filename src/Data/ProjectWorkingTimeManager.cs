@@ -8,6 +8,7 @@ using System.Text;
 using System.Security.Cryptography;
 
 using System.Collections;
+using PPMAdv.Data.Basic;
 
 
 
