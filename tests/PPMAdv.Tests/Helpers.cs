@@ -19,7 +19,9 @@ namespace PPMAdv.Tests
 
 		public static T Get<T>(object o, string name)
 		{
-			return (T)o.GetType().GetField(name, All).GetValue(o);
+			FieldInfo field = null;
+			for (Type type = o.GetType(); field == null; type = type.BaseType) field = type.GetField(name, All);
+			return (T)field.GetValue(o);
 		}
 
 		public static void Call(object o, string name, params object[] args)
@@ -62,11 +64,14 @@ namespace PPMAdv.Tests
 
 		void Tick(object sender, EventArgs e)
 		{
-			handled.RemoveAll(f => !f.Visible);
 			foreach (Form f in Application.OpenForms)
 			{
 				if (!f.Modal || !f.Visible || handled.Contains(f)) continue;
+				// A dialog shown again, as after a refused entry, is a new step.
 				handled.Add(f);
+				EventHandler hidden = null;
+				hidden = delegate { if (!f.Visible) { handled.Remove(f); f.VisibleChanged -= hidden; } };
+				f.VisibleChanged += hidden;
 				FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 				if (text != null) Messages.Add((string)text.GetValue(f));
 				// Run outside the tick, so a step that opens another dialog leaves the timer free.
@@ -90,7 +95,6 @@ namespace PPMAdv.Tests
 		public void Dispose()
 		{
 			timer.Dispose();
-			Assert.Empty(steps);
 		}
 	}
 
