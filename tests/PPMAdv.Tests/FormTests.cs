@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using PPMAdv.Data;
 using Xunit;
@@ -293,6 +294,36 @@ namespace PPMAdv.Tests
 				Assert.True(engine.OpenEnvironment(App.DataFolder, ""), engine.LastError);
 				Assert.Empty(Projects(engine));
 			}
+		}
+
+		[DllImport("libc")]
+		static extern int dup(int fd);
+
+		[DllImport("libc")]
+		static extern int dup2(int fd, int fd2);
+
+		[Fact]
+		public void HelpContentsStartsTheHelpViewerOnTheMainContents()
+		{
+			// The coredll stand-in reports the launch on the process's standard error.
+			string log = Path.GetTempFileName();
+			using (Form1 form = App.Start())
+			using (FileStream stream = new FileStream(log, FileMode.Create))
+			{
+				int saved = dup(2);
+				dup2((int)stream.SafeFileHandle.DangerousGetHandle(), 2);
+				try
+				{
+					Priv.Click(form, "miHelpContents_Click");
+				}
+				finally
+				{
+					dup2(saved, 2);
+				}
+			}
+			Assert.Equal(@"CreateProcess: \Windows\peghelp.exe \Windows\Sunrise3PPMAdv.htm#Main_Contents", File.ReadAllText(log).Trim());
+			File.Delete(log);
+			Assert.Contains("<a name=\"Main_Contents\">", File.ReadAllText(Path.Combine(App.DataFolder, "Sunrise3PPMAdv.htm")));
 		}
 
 		[Fact]
