@@ -417,6 +417,7 @@ namespace PPMAdv
 			// 
 			// Form1
 			// 
+			this.ClientSize = new System.Drawing.Size(240, 292);
 			this.Controls.Add(this.treeMain);
 			this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
 			this.Menu = this.menuMain;

@@ -880,6 +880,8 @@ namespace PPMAdv
 			this.lblProjectNetTotal.ReadOnly = true;
 			this.lblProjectNetTotal.Size = new System.Drawing.Size(128, 22);
 			this.lblProjectNetTotal.Text = "";
+			this.ClientSize = new System.Drawing.Size(240, 292);
+			this.Font = new System.Drawing.Font("Tahoma", 8F, System.Drawing.FontStyle.Regular);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.Controls.Add(this.pnlTotals);
 			this.Controls.Add(this.tabControl1);

@@ -150,6 +150,7 @@ namespace PPMAdv
             // 
             // frmNewProject
             // 
+            this.ClientSize = new System.Drawing.Size(240, 292);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Controls.Add(this.txtProjectPlanDescription);
             this.Controls.Add(this.label5);
