@@ -273,7 +273,8 @@ namespace PPMAdv.Tests
 					Assert.Single(dialogs.Messages);
 				}
 				Assert.False(new DataEngine().OpenEnvironment(App.DataFolder, ""));
-				Assert.True(new DataEngine().OpenEnvironment(App.DataFolder, "password1"));
+				using (Form1 next = new Form1())
+				using (new Dialogs(Dialogs.Ok<frmGetPassword>(d => d.txtPassword.Text = "password1"))) Assert.NotNull(next.currentDatabase);
 
 				Dialogs cancelled = new Dialogs(f => Priv.Click(f, "miCancel_Click"), Dialogs.Reply(DialogResult.OK));
 				using (cancelled) Priv.Click(form, "miToolsChangePassword_Click");

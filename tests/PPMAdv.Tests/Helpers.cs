@@ -53,6 +53,7 @@ namespace PPMAdv.Tests
 		readonly Queue<Action<Form>> steps;
 		readonly List<Form> handled = new List<Form>();
 		readonly Timer timer = new Timer();
+		Exception failure;
 
 		public Dialogs(params Action<Form>[] steps)
 		{
@@ -75,7 +76,12 @@ namespace PPMAdv.Tests
 				FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
 				if (text != null) Messages.Add((string)text.GetValue(f));
 				// Run outside the tick, so a step that opens another dialog leaves the timer free.
-				f.BeginInvoke(steps.Count > 0 ? steps.Dequeue() : Reply(DialogResult.Cancel), f);
+				Action<Form> step = steps.Count > 0 ? steps.Dequeue() : Reply(DialogResult.Cancel);
+				f.BeginInvoke((MethodInvoker)delegate
+				{
+					try { step(f); }
+					catch (Exception error) { failure = failure ?? error; f.Close(); }
+				});
 				return;
 			}
 		}
@@ -95,6 +101,7 @@ namespace PPMAdv.Tests
 		public void Dispose()
 		{
 			timer.Dispose();
+			if (failure != null) throw failure;
 		}
 	}
 
