@@ -10,7 +10,7 @@ namespace PPMAdv.Data.Basic
 	/// written before the ciphertext. The output length depends only on the input length
 	/// (16 + the input padded to whole blocks), so DataEngine can rewrite a record in place.
 	/// </summary>
-	public class Crypto
+	public static class Crypto
 	{
 		/// <summary>
 		/// The hash kept in D0 and in backups: Base64 of SHA-256 over the record key, so the
