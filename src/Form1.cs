@@ -640,7 +640,7 @@ namespace PPMAdv
 
 				// success
 				// notify the user
-				MessageBox.Show("Database backup has been successfully created at\n" + dlgSaveFile.FileName ,"PPM - Purge Database",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1);
+				MessageBox.Show("Database backup has been successfully created at\n" + dlgSaveFile.FileName ,"PPM - Backup Database",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1);
 			}
 
 		}
@@ -794,21 +794,23 @@ namespace PPMAdv
 
 		private void cmenuAddEditDeleteProject_Popup(object sender, System.EventArgs e)
 		{
-			// Indexes 1 and 2 are Edit and Delete because of the order items are added to the
+			// Indexes 1, 2 and 4 are Edit, Delete and Export Project because of the order items are added to the
 			// context menu in InitializeComponent. Reordering that menu breaks this.
 			if(treeMain.SelectedNode==null || treeMain.SelectedNode.Parent==null)
 			{
 				// folder node (or no node) is selected
-				// disable edit & delete menu item
+				// disable edit, delete & export menu items
 				cmenuAddEditDeleteProject.MenuItems[1].Enabled=false;
 				cmenuAddEditDeleteProject.MenuItems[2].Enabled=false;
+				cmenuAddEditDeleteProject.MenuItems[4].Enabled=false;
 			}
 			else
 			{
 				// project node is selected
-				// enable edit & delete menu item
+				// enable edit, delete & export menu items
 				cmenuAddEditDeleteProject.MenuItems[1].Enabled=true;
 				cmenuAddEditDeleteProject.MenuItems[2].Enabled=true;
+				cmenuAddEditDeleteProject.MenuItems[4].Enabled=true;
 			}
 		}
 

@@ -507,6 +507,7 @@ namespace PPMAdv
 			this.cmenuEdit.MenuItems.Add(this.miInsertDate);
 			this.lblDueOnPlaceholder.Location = new System.Drawing.Point(56, 56);
 			this.lblDueOnPlaceholder.Size = new System.Drawing.Size(176, 20);
+			this.cboProjectStatus.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cboProjectStatus.Location = new System.Drawing.Point(56, 32);
 			this.cboProjectStatus.Size = new System.Drawing.Size(176, 22);
 			this.txtProjectName.ContextMenu = this.cmenuEdit;
@@ -806,7 +807,9 @@ namespace PPMAdv
 			this.txtProjectRevenueExpensesValueEditable.Text = "";
 			this.cboRevenueExpenseTypeEditable.Items.Add("Revenue");
 			this.cboRevenueExpenseTypeEditable.Items.Add("Expense");
+			this.cboRevenueExpenseTypeEditable.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
 			this.cboRevenueExpenseTypeEditable.Location = new System.Drawing.Point(0, 48);
+			this.cboRevenueExpenseTypeEditable.Size = new System.Drawing.Size(100, 22);
 			this.pnlTotals.Controls.Add(this.lblProjectNetTotal);
 			this.pnlTotals.Controls.Add(this.lblProjectExpensesTotal);
 			this.pnlTotals.Controls.Add(this.lblProjectRevenuesTotal);

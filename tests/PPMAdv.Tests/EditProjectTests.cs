@@ -153,7 +153,9 @@ namespace PPMAdv.Tests
 		public void ExpensesAreStoredNegativeAndBadAmountsRefused()
 		{
 			Priv.Click(form, "cmdProjectRevenueExpenseAdd_Click");
-			Control<ComboBox>("cboRevenueExpenseTypeEditable").SelectedIndex = 1;
+			ComboBox type = Control<ComboBox>("cboRevenueExpenseTypeEditable");
+			Assert.True(type.Right <= Control<Control>("txtProjectRevenueExpensesValueEditable").Left);
+			type.Text = "Expense";
 			SetText("txtProjectRevenueExpensesValueEditable", "25.50");
 			form.Close();
 			Assert.Equal(-25.50m, new ProjectRevenueExpenseManager(engine).GetAllProjectRevenueExpenses(0).Single().ProjectRevenueExpenseValue);

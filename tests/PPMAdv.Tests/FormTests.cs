@@ -193,6 +193,11 @@ namespace PPMAdv.Tests
 				Project saved = Projects(form.currentDatabase).Single();
 				Assert.Equal(longName, saved.ProjectName);
 				Assert.Equal("Completed", saved.ProjectStatus);
+
+				// The status box offers only the four folders; a typed status stays out of the database.
+				using (new Dialogs(Dialogs.Ok<frmEditProject>(d => d.cboProjectStatus.Text = "Paused"))) Priv.Click(form, "miEditProject_Click");
+				Assert.Equal("Completed", Projects(form.currentDatabase).Single().ProjectStatus);
+				Assert.Equal("Completed", App.Tree(form).SelectedNode.Parent.Text);
 			}
 		}
 
@@ -229,7 +234,13 @@ namespace PPMAdv.Tests
 			{
 				using (Form1 form = App.Start())
 				{
+					MenuItem export = Priv.Get<MenuItem>(form, "miExportProject");
+					App.Tree(form).SelectedNode = Folder(form, "Active");
+					Priv.Click(form, "cmenuAddEditDeleteProject_Popup");
+					Assert.False(export.Enabled);
 					SelectFirstProject(form, "Active");
+					Priv.Click(form, "cmenuAddEditDeleteProject_Popup");
+					Assert.True(export.Enabled);
 					Dialogs dialogs = new Dialogs(
 						Dialogs.Ok<frmExport>(d =>
 						{
