@@ -163,13 +163,13 @@ namespace PPMAdv.Tests
 			Assert.Equal("25.50", Text("txtProjectRevenueExpenseValue"));
 
 			Priv.Click(form, "cmdProjectRevenueExpenseEdit_Click");
-			Assert.Equal(1, Control<ComboBox>("cboRevenueExpenseTypeEditable").SelectedIndex);
+			Assert.Equal(1, type.SelectedIndex);
 			SetText("txtProjectRevenueExpensesValueEditable", "1,2,x");
 			Dialogs dialogs = new Dialogs(Dialogs.Reply(DialogResult.OK));
 			using (dialogs) form.Close();
 			Assert.Equal(new[] { "Please enter valid number" }, dialogs.Messages);
 			Assert.True(Control<Panel>("pnlMoney").Visible);
-			Control<ComboBox>("cboRevenueExpenseTypeEditable").SelectedIndex = 0;
+			type.SelectedIndex = 0;
 			SetText("txtProjectRevenueExpensesValueEditable", "40");
 			form.Close();
 			Assert.Equal(40m, new ProjectRevenueExpenseManager(engine).GetAllProjectRevenueExpenses(0).Single().ProjectRevenueExpenseValue);
