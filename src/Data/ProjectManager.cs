@@ -8,7 +8,7 @@ namespace PPMAdv.Data
 {
 	/// <summary>
 	/// Maps Project objects to and from records in the projects data file. Deleting a project also
-	/// deletes its plans and status records.
+	/// deletes its plans, status records, working time records and revenue/expense entries.
 	/// </summary>
 	public class ProjectManager
 	{
@@ -73,8 +73,8 @@ namespace PPMAdv.Data
 		}
 
 		/// <summary>
-		/// Removes the project record first, then every plan and status record whose ProjectID
-		/// matches. Revenue and expense entries are not touched here.
+		/// Removes the project record first, then every plan, status record, working time record
+		/// and revenue/expense entry whose ProjectID matches.
 		/// </summary>
 		public void Delete(int oneProjectID)
 		{
@@ -93,6 +93,16 @@ namespace PPMAdv.Data
 			ProjectStatusRecordManager oneProjectStatusRecordManager=new ProjectStatusRecordManager(dataEngine);
 			ProjectStatusRecord[] allProjectStatusRecords=oneProjectStatusRecordManager.GetAllProjectStatusRecords(oneProjectID);
 			foreach(ProjectStatusRecord oneProjectStatusRecord in allProjectStatusRecords) oneProjectStatusRecordManager.Delete(oneProjectStatusRecord.ProjectStatusRecordID);
+
+			//delete all project working times with this ProjectID
+			ProjectWorkingTimeManager oneProjectWorkingTimeManager=new ProjectWorkingTimeManager(dataEngine);
+			ProjectWorkingTime[] allProjectWorkingTimes=oneProjectWorkingTimeManager.GetAllProjectWorkingTimes(oneProjectID);
+			foreach(ProjectWorkingTime oneProjectWorkingTime in allProjectWorkingTimes) oneProjectWorkingTimeManager.Delete(oneProjectWorkingTime.ProjectWorkingTimeID);
+
+			//delete all project revenues/expenses with this ProjectID
+			ProjectRevenueExpenseManager oneProjectRevenueExpenseManager=new ProjectRevenueExpenseManager(dataEngine);
+			ProjectRevenueExpense[] allProjectRevenueExpenses=oneProjectRevenueExpenseManager.GetAllProjectRevenueExpenses(oneProjectID);
+			foreach(ProjectRevenueExpense oneProjectRevenueExpense in allProjectRevenueExpenses) oneProjectRevenueExpenseManager.Delete(oneProjectRevenueExpense.ProjectRevenueExpenseID);
 		}
 
 		public Project[] GetAllProjects(enumProjectSort sortBy)

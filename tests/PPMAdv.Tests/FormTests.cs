@@ -204,7 +204,16 @@ namespace PPMAdv.Tests
 		[Fact]
 		public void DeleteRemovesTheProjectAfterYes()
 		{
-			AddProject(Database(), "Doomed");
+			DataEngine engine = Database();
+			Project doomed = AddProject(engine, "Doomed");
+			ProjectWorkingTime time = new ProjectWorkingTime();
+			time.ProjectID = doomed.ProjectID;
+			time.ProjectWorkingTimeHours = 7m;
+			new ProjectWorkingTimeManager(engine).AddNew(time);
+			ProjectRevenueExpense cost = new ProjectRevenueExpense();
+			cost.ProjectID = doomed.ProjectID;
+			cost.ProjectRevenueExpenseValue = 999m;
+			new ProjectRevenueExpenseManager(engine).AddNew(cost);
 			using (Form1 form = App.Start())
 			{
 				SelectFirstProject(form, "Active");
@@ -216,6 +225,8 @@ namespace PPMAdv.Tests
 				Assert.Empty(Projects(form.currentDatabase));
 				Assert.Empty(new ProjectPlanManager(form.currentDatabase).GetAllProjectPlans(0));
 				Assert.Empty(new ProjectStatusRecordManager(form.currentDatabase).GetAllProjectStatusRecords(0));
+				Assert.Empty(new ProjectWorkingTimeManager(form.currentDatabase).GetAllProjectWorkingTimes(0));
+				Assert.Empty(new ProjectRevenueExpenseManager(form.currentDatabase).GetAllProjectRevenueExpenses(0));
 			}
 		}
 
