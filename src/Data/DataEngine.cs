@@ -42,12 +42,12 @@ namespace PPMAdv.Data
         public bool OpenEnvironment(string TargetDataLocation, string DataPassword)
         {
             lastError = "";
+            BinaryReader fileLoad = null;
             try 
             {
-				// The password fields are replaced before any check, even when opening later
-				// fails. dataLocation keeps its previous value unless every check passes.
-				dataPassword = DataPassword;
-				dataPasswordHashed = Crypto.GenerateHash(dataPassword);
+				// The folder and password fields keep their previous values unless every check
+				// passes.
+				string newDataPasswordHashed = Crypto.GenerateHash(DataPassword);
 
                 if (!Directory.Exists(TargetDataLocation)) 
                 {
@@ -69,11 +69,11 @@ namespace PPMAdv.Data
 
 				//load password file and make sure the password check is OK
 				FileStream fileStream = new FileStream(TargetDataLocation + "\\D0", FileMode.Open);
-				BinaryReader fileLoad = new BinaryReader(fileStream);
+				fileLoad = new BinaryReader(fileStream);
 				Encoding enc = Encoding.ASCII;
 				byte[] fileSignatureBytes = enc.GetBytes(mainSignature);
 				// If D0 is shorter than the signature, ReadBytes returns a short array and the
-				// comparison throws; the catch reports this as an unknown error.
+				// comparison throws; the catch closes D0 and reports this as an unknown error.
 				byte[] fileMainDataBuffer = fileLoad.ReadBytes(fileSignatureBytes.Length);
 				for (int i = 0; i < fileSignatureBytes.Length; i++)
 				{
@@ -87,7 +87,7 @@ namespace PPMAdv.Data
 				// D0 layout: 14-byte ASCII signature, Int32 length, then that many ASCII bytes of
 				// the password hash.
 				int len = fileLoad.ReadInt32();
-				byte[] dataPasswordHashedBytes = enc.GetBytes(dataPasswordHashed);
+				byte[] dataPasswordHashedBytes = enc.GetBytes(newDataPasswordHashed);
 				byte[] fileSignatureData = fileLoad.ReadBytes(len);
 				// A truncated hash in D0 also ends here, since ReadBytes then returns fewer than
 				// len bytes.
@@ -108,12 +108,15 @@ namespace PPMAdv.Data
 				}
 				fileLoad.Close();
 				// Set only after the signature and password checks pass, so later calls use this
-				// folder only once it has been verified.
+				// folder and password only once they have been verified.
 				dataLocation = TargetDataLocation;
+				dataPassword = DataPassword;
+				dataPasswordHashed = newDataPasswordHashed;
                 return true;
             }
             catch (Exception exp) 
             {
+                if (fileLoad != null) fileLoad.Close();
                 lastError = "Unknown error. Database might need to be rebuilt:\n" + exp.Message;
                 return false;
             }
@@ -1091,12 +1094,12 @@ namespace PPMAdv.Data
             DataFileRecord readRecord = new DataFileRecord();
             readRecord.byteDeletedFlag = r.ReadByte();
             readRecord.intRecordID = r.ReadInt32();
-            // The length is a signed 16-bit field, so a payload it describes holds at most 32767
-            // bytes. This overload decrypts with the current password and then replaces
-            // intRecordLength with the plaintext length, so the returned length no longer matches
-            // the bytes on disk.
+            // The length is an unsigned 16-bit field kept in a short, so a payload it describes
+            // holds at most 65535 bytes; a longer one is refused when written. This overload
+            // decrypts with the current password and then replaces intRecordLength with the
+            // plaintext length, so the returned length no longer matches the bytes on disk.
             readRecord.intRecordLength = r.ReadInt16();
-            readRecord.byteRecord = r.ReadBytes((int)readRecord.intRecordLength);
+            readRecord.byteRecord = r.ReadBytes((ushort)readRecord.intRecordLength);
 			readRecord.byteRecord = Crypto.Decrypt(dataPassword, readRecord.byteRecord);
             readRecord.intRecordLength = (short)readRecord.byteRecord.Length;
             return readRecord;
@@ -1109,7 +1112,7 @@ namespace PPMAdv.Data
             readRecord.byteDeletedFlag = r.ReadByte();
             readRecord.intRecordID = r.ReadInt32();
             readRecord.intRecordLength = r.ReadInt16();
-            readRecord.byteRecord = r.ReadBytes((int)readRecord.intRecordLength);
+            readRecord.byteRecord = r.ReadBytes((ushort)readRecord.intRecordLength);
             // With decryptData false, the ciphertext and its stored length pass through untouched.
             // This lets backup, pack and the scans copy records byte for byte without decrypting
             // them.
@@ -1128,7 +1131,7 @@ namespace PPMAdv.Data
 			readRecord.byteDeletedFlag = r.ReadByte();
 			readRecord.intRecordID = r.ReadInt32();
 			readRecord.intRecordLength = r.ReadInt16();
-			readRecord.byteRecord = r.ReadBytes((int)readRecord.intRecordLength);
+			readRecord.byteRecord = r.ReadBytes((ushort)readRecord.intRecordLength);
 			readRecord.byteRecord = Crypto.Decrypt(newPassword, readRecord.byteRecord);
 			readRecord.intRecordLength = (short)readRecord.byteRecord.Length;
 			return readRecord;
@@ -1143,7 +1146,7 @@ namespace PPMAdv.Data
             // The caller's record object is modified: after this call its byteRecord holds the
             // ciphertext and intRecordLength holds that ciphertext's length.
             dataFileRecord.byteRecord = Crypto.Encrypt(dataPassword, dataFileRecord.byteRecord);
-            dataFileRecord.intRecordLength = (short)dataFileRecord.byteRecord.Length;
+            dataFileRecord.intRecordLength = (short)checked((ushort)dataFileRecord.byteRecord.Length);
             w.Write(dataFileRecord.byteDeletedFlag);
             w.Write(dataFileRecord.intRecordID);
             w.Write(dataFileRecord.intRecordLength);
@@ -1156,7 +1159,7 @@ namespace PPMAdv.Data
             if (encryptData)
             {
                 dataFileRecord.byteRecord = Crypto.Encrypt(dataPassword, dataFileRecord.byteRecord);
-                dataFileRecord.intRecordLength = (short)dataFileRecord.byteRecord.Length;
+                dataFileRecord.intRecordLength = (short)checked((ushort)dataFileRecord.byteRecord.Length);
             }
             w.Write(dataFileRecord.byteDeletedFlag);
             w.Write(dataFileRecord.intRecordID);
@@ -1172,7 +1175,7 @@ namespace PPMAdv.Data
 		{
 			lastError = "";
 			dataFileRecord.byteRecord = Crypto.Encrypt(newPassword, dataFileRecord.byteRecord);
-			dataFileRecord.intRecordLength = (short)dataFileRecord.byteRecord.Length;
+			dataFileRecord.intRecordLength = (short)checked((ushort)dataFileRecord.byteRecord.Length);
 			w.Write(dataFileRecord.byteDeletedFlag);
 			w.Write(dataFileRecord.intRecordID);
 			w.Write(dataFileRecord.intRecordLength);

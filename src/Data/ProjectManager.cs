@@ -262,10 +262,9 @@ namespace PPMAdv.Data
 			newDataFileRecord=new DataFileRecord();
 			newDataFileRecord.byteDeletedFlag=0x00;
 			newDataFileRecord.intRecordID=oneProject.ProjectID;
-			// ASCII encoding turns every character above 127 into '?', so such text comes back
-			// changed.
-			newDataFileRecord.byteRecord=Encoding.ASCII.GetBytes(dataFileRecord);
-			// The length is held in a short, so an encoded record must stay below 32768 bytes.
+			// UTF-8 keeps characters above 127; plain ASCII text gives the same bytes as before.
+			newDataFileRecord.byteRecord=Encoding.UTF8.GetBytes(dataFileRecord);
+			// The length is held in 16 bits, so the encrypted record must stay below 65536 bytes.
 			newDataFileRecord.intRecordLength=(short)newDataFileRecord.byteRecord.Length;
 				
 			return newDataFileRecord;
@@ -273,7 +272,7 @@ namespace PPMAdv.Data
 
 		public Project GetAbstractLevelRepresentation(DataFileRecord dataFileRecord)
 		{
-			string byteRecord=Encoding.ASCII.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
+			string byteRecord=Encoding.UTF8.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
 			// Because of the trailing terminator, Split returns one extra empty token: six tokens
 			// for five fields. Only tokens 0 to 4 are read.
 			string[] tokens=byteRecord.Split('\0');

@@ -131,8 +131,8 @@ namespace PPMAdv.Data
 			DataFileRecord newDataFileRecord=new DataFileRecord();
 			newDataFileRecord.byteDeletedFlag=0x00;
 			newDataFileRecord.intRecordID=oneProjectStatusRecord.ProjectStatusRecordID;
-			newDataFileRecord.byteRecord=Encoding.ASCII.GetBytes(dataFileRecord);
-			// The encoded record must stay below 32768 bytes to fit the short length.
+			newDataFileRecord.byteRecord=Encoding.UTF8.GetBytes(dataFileRecord);
+			// The encrypted record must stay below 65536 bytes to fit the 16-bit length.
 			newDataFileRecord.intRecordLength=(short)newDataFileRecord.byteRecord.Length;
 				
 			return newDataFileRecord;
@@ -140,7 +140,7 @@ namespace PPMAdv.Data
 
 		public ProjectStatusRecord GetAbstractLevelRepresentation(DataFileRecord dataFileRecord)
 		{
-			string byteRecord=Encoding.ASCII.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
+			string byteRecord=Encoding.UTF8.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
 			string[] tokens=byteRecord.Split('\0');
 
 			ProjectStatusRecord oneProjectStatusRecord=new ProjectStatusRecord();

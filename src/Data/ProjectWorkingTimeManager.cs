@@ -191,10 +191,10 @@ namespace PPMAdv.Data
 
 			oneDataFileRecord.intRecordID = oneProjectWorkingTime.ProjectWorkingTimeID;
 
-			// Characters outside ASCII do not survive the round trip through this encoding.
-			oneDataFileRecord.byteRecord = Encoding.ASCII.GetBytes(strProjectWorkingTimeRecord);
+			// UTF-8 keeps characters outside ASCII through the round trip.
+			oneDataFileRecord.byteRecord = Encoding.UTF8.GetBytes(strProjectWorkingTimeRecord);
 
-			// The length is stored as a short, so a record longer than 32767 bytes does not fit.
+			// The length is stored in 16 bits, so an encrypted record over 65535 bytes does not fit.
 			oneDataFileRecord.intRecordLength = (short) oneDataFileRecord.byteRecord.Length;
 
 			return oneDataFileRecord;
@@ -207,7 +207,7 @@ namespace PPMAdv.Data
 
 		{			
 
-			string strProjectWorkingTimeRecord = Encoding.ASCII.GetString(dataFileRecord.byteRecord, 0, dataFileRecord.byteRecord.Length);
+			string strProjectWorkingTimeRecord = Encoding.UTF8.GetString(dataFileRecord.byteRecord, 0, dataFileRecord.byteRecord.Length);
 
 			// The trailing NUL yields an empty fifth element, and only indexes 0 to 3 are read.
 			string[] arrProjectWorkingTimeDetails = strProjectWorkingTimeRecord.Split('\0');

@@ -66,6 +66,10 @@ namespace PPMAdv.Tests
 			Assert.False(engine.OpenEnvironment(dir, "secret124"));
 			Assert.Equal("Wrong password", engine.LastError);
 			Assert.True(engine.OpenEnvironment(dir, "secret123"), engine.LastError);
+			// A failed reopen leaves the open session's password in use.
+			Assert.False(engine.OpenEnvironment(dir, "secret124"));
+			AddProject(engine, "Kept");
+			Assert.Equal(new[] { "Kept" }, ProjectNames(Open("secret123")));
 
 			// Creation never overwrites a database unless forced.
 			Assert.False(new DataEngine().CreateEnvironment(dir, false, ""));
@@ -96,6 +100,10 @@ namespace PPMAdv.Tests
 			plan.ProjectPlanDescription = "Plan B";
 			plans.Update(plan);
 			Assert.Equal("Plan B", plans.Load(plan.ProjectPlanID).ProjectPlanDescription);
+			// A record of more than 32767 bytes is read back whole.
+			plan.ProjectPlanDescription = new string('p', 40000);
+			plans.Update(plan);
+			Assert.Equal(40000, plans.Load(plan.ProjectPlanID).ProjectPlanDescription.Length);
 
 			ProjectStatusRecordManager statuses = new ProjectStatusRecordManager(engine);
 			ProjectStatusRecord status = new ProjectStatusRecord();
