@@ -101,8 +101,6 @@ namespace PPMAdv.Utils
 
 			OpenClipboard(hWnd);
 
-			hLocal = LocalAlloc(MemoryAllocFlags.ZeroInit, ((text.Length + 1) * System.Runtime.InteropServices.Marshal.SystemDefaultCharSize));
-
 			hLocal = StringToPointer(text);
 
 			EmptyClipboard();
