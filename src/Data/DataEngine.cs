@@ -88,10 +88,10 @@ namespace PPMAdv.Data
 				// the password hash.
 				int len = fileLoad.ReadInt32();
 				byte[] dataPasswordHashedBytes = enc.GetBytes(newDataPasswordHashed);
-				byte[] fileSignatureData = fileLoad.ReadBytes(len);
+				byte[] fileDataPasswordHashedBytes = fileLoad.ReadBytes(len);
 				// A truncated hash in D0 also ends here, since ReadBytes then returns fewer than
 				// len bytes.
-				if (dataPasswordHashedBytes.Length != fileSignatureData.Length)
+				if (dataPasswordHashedBytes.Length != fileDataPasswordHashedBytes.Length)
 				{
 					fileLoad.Close();
 					lastError = "Wrong password";
@@ -99,7 +99,7 @@ namespace PPMAdv.Data
 				}
 				for (int i = 0; i < len; i++)
 				{
-					if 	(dataPasswordHashedBytes[i] != fileSignatureData[i])
+					if 	(dataPasswordHashedBytes[i] != fileDataPasswordHashedBytes[i])
 					{
 						fileLoad.Close();
 						lastError = "Wrong password";
@@ -344,10 +344,9 @@ namespace PPMAdv.Data
             return RestoreFromBackup(BackupFilePath, dataPassword);
         }
 
-        public bool RestoreFromBackup(string BackupFilePath, string initNewPassword) 
+        public bool RestoreFromBackup(string BackupFilePath, string newPassword) 
         {
             lastError = "";
-            var newPassword = initNewPassword;
             //initial prep
 			{
 				FileStream backupStream;
@@ -411,14 +410,14 @@ namespace PPMAdv.Data
 						// This works only while the deleted flag, written as 0 or 1 by this class,
 						// never takes the value 255.
 						long oldPosition = backupRead.BaseStream.Position;
-						byte nextSignature = backupRead.ReadByte();
-						while (nextSignature != 255)
+						byte nextByte = backupRead.ReadByte();
+						while (nextByte != 255)
 						{
 							backupRead.BaseStream.Position = oldPosition;
-							DataFileRecord desRecord = ReadFileRecord(backupRead, false);
-                            WriteFileRecord(backupDestinationWrite, desRecord, false);
+							DataFileRecord fileRecord = ReadFileRecord(backupRead, false);
+                            WriteFileRecord(backupDestinationWrite, fileRecord, false);
 							oldPosition = backupRead.BaseStream.Position;
-							nextSignature = backupRead.ReadByte();
+							nextByte = backupRead.ReadByte();
 						}
 					}
 					backupDestinationWrite.Close();
@@ -427,14 +426,14 @@ namespace PPMAdv.Data
 					backupDestinationWrite = new BinaryWriter(backupDestinationStream);
 					{
 						long oldPosition = backupRead.BaseStream.Position;
-						byte nextSignature = backupRead.ReadByte();
-						while (nextSignature != 255)
+						byte nextByte = backupRead.ReadByte();
+						while (nextByte != 255)
 						{
 							backupRead.BaseStream.Position = oldPosition;
-							DataFileRecord clsRecord = ReadFileRecord(backupRead, false);
-                            WriteFileRecord(backupDestinationWrite, clsRecord, false);
+							DataFileRecord fileRecord = ReadFileRecord(backupRead, false);
+                            WriteFileRecord(backupDestinationWrite, fileRecord, false);
 							oldPosition = backupRead.BaseStream.Position;
-							nextSignature = backupRead.ReadByte();
+							nextByte = backupRead.ReadByte();
 						}
 					}
 					backupDestinationWrite.Close();
@@ -443,14 +442,14 @@ namespace PPMAdv.Data
 					backupDestinationWrite = new BinaryWriter(backupDestinationStream);
 					{
 						long oldPosition = backupRead.BaseStream.Position;
-						byte nextSignature = backupRead.ReadByte();
-						while (nextSignature != 255)
+						byte nextByte = backupRead.ReadByte();
+						while (nextByte != 255)
 						{
 							backupRead.BaseStream.Position = oldPosition;
-							DataFileRecord prjRecord = ReadFileRecord(backupRead, false);
-							WriteFileRecord(backupDestinationWrite, prjRecord, false);
+							DataFileRecord fileRecord = ReadFileRecord(backupRead, false);
+							WriteFileRecord(backupDestinationWrite, fileRecord, false);
 							oldPosition = backupRead.BaseStream.Position;
-							nextSignature = backupRead.ReadByte();
+							nextByte = backupRead.ReadByte();
 						}
 					}
 					backupDestinationWrite.Close();
@@ -460,14 +459,14 @@ namespace PPMAdv.Data
 					backupDestinationWrite = new BinaryWriter(backupDestinationStream);
 					{
 						long oldPosition = backupRead.BaseStream.Position;
-						byte nextSignature = backupRead.ReadByte();
-						while (nextSignature != 255)
+						byte nextByte = backupRead.ReadByte();
+						while (nextByte != 255)
 						{
 							backupRead.BaseStream.Position = oldPosition;
-							DataFileRecord prjRecord = ReadFileRecord(backupRead, false);
-							WriteFileRecord(backupDestinationWrite, prjRecord, false);
+							DataFileRecord fileRecord = ReadFileRecord(backupRead, false);
+							WriteFileRecord(backupDestinationWrite, fileRecord, false);
 							oldPosition = backupRead.BaseStream.Position;
-							nextSignature = backupRead.ReadByte();
+							nextByte = backupRead.ReadByte();
 						}
 					}
 					backupDestinationWrite.Close();
@@ -477,14 +476,14 @@ namespace PPMAdv.Data
 					backupDestinationWrite = new BinaryWriter(backupDestinationStream);
 					{
 						long oldPosition = backupRead.BaseStream.Position;
-						byte nextSignature = backupRead.ReadByte();
-						while (nextSignature != 255)
+						byte nextByte = backupRead.ReadByte();
+						while (nextByte != 255)
 						{
 							backupRead.BaseStream.Position = oldPosition;
-							DataFileRecord prjRecord = ReadFileRecord(backupRead, false);
-							WriteFileRecord(backupDestinationWrite, prjRecord, false);
+							DataFileRecord fileRecord = ReadFileRecord(backupRead, false);
+							WriteFileRecord(backupDestinationWrite, fileRecord, false);
 							oldPosition = backupRead.BaseStream.Position;
-							nextSignature = backupRead.ReadByte();
+							nextByte = backupRead.ReadByte();
 						}
 					}
 					backupDestinationWrite.Close();
@@ -527,10 +526,9 @@ namespace PPMAdv.Data
             return RestoreFromOldBackup(BackupFilePath, dataPassword);
         }
 
-        public bool RestoreFromOldBackup(string BackupFilePath, string initNewPassword) 
+        public bool RestoreFromOldBackup(string BackupFilePath, string newPassword) 
         {
             lastError = "";
-            var newPassword = initNewPassword;
             //initial prep
 			{
 				FileStream backupStream;
@@ -592,14 +590,14 @@ namespace PPMAdv.Data
 						// Same peek-and-rewind scheme as the current-format restore, ending each
 						// section at a 255 byte.
 						long oldPosition = backupRead.BaseStream.Position;
-						byte nextSignature = backupRead.ReadByte();
-						while (nextSignature != 255)
+						byte nextByte = backupRead.ReadByte();
+						while (nextByte != 255)
 						{
 							backupRead.BaseStream.Position = oldPosition;
-							DataFileRecord desRecord = ReadFileRecord(backupRead, false);
-                            WriteFileRecord(backupDestinationWrite, desRecord, false);
+							DataFileRecord fileRecord = ReadFileRecord(backupRead, false);
+                            WriteFileRecord(backupDestinationWrite, fileRecord, false);
 							oldPosition = backupRead.BaseStream.Position;
-							nextSignature = backupRead.ReadByte();
+							nextByte = backupRead.ReadByte();
 						}
 					}
 					backupDestinationWrite.Close();
@@ -608,14 +606,14 @@ namespace PPMAdv.Data
 					backupDestinationWrite = new BinaryWriter(backupDestinationStream);
 					{
 						long oldPosition = backupRead.BaseStream.Position;
-						byte nextSignature = backupRead.ReadByte();
-						while (nextSignature != 255)
+						byte nextByte = backupRead.ReadByte();
+						while (nextByte != 255)
 						{
 							backupRead.BaseStream.Position = oldPosition;
-							DataFileRecord clsRecord = ReadFileRecord(backupRead, false);
-                            WriteFileRecord(backupDestinationWrite, clsRecord, false);
+							DataFileRecord fileRecord = ReadFileRecord(backupRead, false);
+                            WriteFileRecord(backupDestinationWrite, fileRecord, false);
 							oldPosition = backupRead.BaseStream.Position;
-							nextSignature = backupRead.ReadByte();
+							nextByte = backupRead.ReadByte();
 						}
 					}
 					backupDestinationWrite.Close();
@@ -624,14 +622,14 @@ namespace PPMAdv.Data
 					backupDestinationWrite = new BinaryWriter(backupDestinationStream);
 					{
 						long oldPosition = backupRead.BaseStream.Position;
-						byte nextSignature = backupRead.ReadByte();
-						while (nextSignature != 255)
+						byte nextByte = backupRead.ReadByte();
+						while (nextByte != 255)
 						{
 							backupRead.BaseStream.Position = oldPosition;
-							DataFileRecord prjRecord = ReadFileRecord(backupRead, false);
-							WriteFileRecord(backupDestinationWrite, prjRecord, false);
+							DataFileRecord fileRecord = ReadFileRecord(backupRead, false);
+							WriteFileRecord(backupDestinationWrite, fileRecord, false);
 							oldPosition = backupRead.BaseStream.Position;
-							nextSignature = backupRead.ReadByte();
+							nextByte = backupRead.ReadByte();
 						}
 					}
 					backupDestinationWrite.Close();
@@ -846,7 +844,7 @@ namespace PPMAdv.Data
                         // Each record has 7 header bytes (1 flag, 4 ID, 2 length) besides its
                         // payload. Example: three deleted records with 500-byte payloads give 3 ×
                         // 507 = 1521 bytes, reported as 1.
-                        usedSpace += (long)fileRecord.byteRecord.Length + 7;
+                        usedSpace += fileRecord.byteRecord.Length + 7;
                     }
                 }
                 fileLoad.Close();
