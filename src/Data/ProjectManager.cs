@@ -33,7 +33,7 @@ namespace PPMAdv.Data
 			newDataFileRecord=dataEngine.InsertRecord(DataEngine.enumDataFileType.ProjectsFile,newDataFileRecord);
 
 			//set any autonumber fields
-			oneProject.ProjectID=(int)newDataFileRecord.intRecordID;
+			oneProject.ProjectID=newDataFileRecord.intRecordID;
 			
 			//return project
 			return oneProject;
@@ -272,10 +272,10 @@ namespace PPMAdv.Data
 
 		public Project GetAbstractLevelRepresentation(DataFileRecord dataFileRecord)
 		{
-			string byteRecord=Encoding.UTF8.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
+			string recordText=Encoding.UTF8.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
 			// Because of the trailing terminator, Split returns one extra empty token: six tokens
 			// for five fields. Only tokens 0 to 4 are read.
-			string[] tokens=byteRecord.Split('\0');
+			string[] tokens=recordText.Split('\0');
 
 			Project oneProject=new Project();
 			

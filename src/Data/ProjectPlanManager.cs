@@ -32,7 +32,7 @@ namespace PPMAdv.Data
 			newDataFileRecord=dataEngine.InsertRecord(DataEngine.enumDataFileType.ProjectsPlansFile,newDataFileRecord);
 
 			//set any autonumber fields
-			oneProjectPlan.ProjectPlanID=(int)newDataFileRecord.intRecordID;
+			oneProjectPlan.ProjectPlanID=newDataFileRecord.intRecordID;
 			
 			//return project plan
 			return oneProjectPlan;
@@ -143,8 +143,8 @@ namespace PPMAdv.Data
 
 		public ProjectPlan GetAbstractLevelRepresentation(DataFileRecord dataFileRecord)
 		{
-			string byteRecord=Encoding.UTF8.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
-			string[] tokens=byteRecord.Split('\0');
+			string recordText=Encoding.UTF8.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
+			string[] tokens=recordText.Split('\0');
 
 			ProjectPlan oneProjectPlan=new ProjectPlan();
 			

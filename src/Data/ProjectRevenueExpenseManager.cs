@@ -32,7 +32,7 @@ namespace PPMAdv.Data
 			newDataFileRecord=dataEngine.InsertRecord(DataEngine.enumDataFileType.ProjectsRevenuesExpenses,newDataFileRecord);
 
 			//set any autonumber fields
-			oneProjectRevenueExpense.ProjectRevenueExpenseID=(int)newDataFileRecord.intRecordID;
+			oneProjectRevenueExpense.ProjectRevenueExpenseID=newDataFileRecord.intRecordID;
 			
 			//return project revenue/expense
 			return oneProjectRevenueExpense;
@@ -66,10 +66,10 @@ namespace PPMAdv.Data
 			dataEngine.UpdateRecord(DataEngine.enumDataFileType.ProjectsRevenuesExpenses,existingDataFileRecord);		
 		}
 
-		public void Delete(int oneProjectExpenseRevenueID)
+		public void Delete(int oneProjectRevenueExpenseID)
 		{
 			//remove from data store
-			dataEngine.DeleteRecord(DataEngine.enumDataFileType.ProjectsRevenuesExpenses,oneProjectExpenseRevenueID);
+			dataEngine.DeleteRecord(DataEngine.enumDataFileType.ProjectsRevenuesExpenses,oneProjectRevenueExpenseID);
 		}
 
 		/// <summary>
@@ -145,8 +145,8 @@ namespace PPMAdv.Data
 
 		public ProjectRevenueExpense GetAbstractLevelRepresentation(DataFileRecord dataFileRecord)
 		{
-			string byteRecord=Encoding.UTF8.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
-			string[] tokens=byteRecord.Split('\0');
+			string recordText=Encoding.UTF8.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
+			string[] tokens=recordText.Split('\0');
 
 			ProjectRevenueExpense oneProjectRevenueExpense=new ProjectRevenueExpense();
 			

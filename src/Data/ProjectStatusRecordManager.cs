@@ -32,7 +32,7 @@ namespace PPMAdv.Data
 			newDataFileRecord=dataEngine.InsertRecord(DataEngine.enumDataFileType.ProjectsStatusRecordsFile,newDataFileRecord);
 
 			//set any autonumber fields
-			oneProjectStatusRecord.ProjectStatusRecordID=(int)newDataFileRecord.intRecordID;
+			oneProjectStatusRecord.ProjectStatusRecordID=newDataFileRecord.intRecordID;
 			
 			return oneProjectStatusRecord;
 		}
@@ -140,8 +140,8 @@ namespace PPMAdv.Data
 
 		public ProjectStatusRecord GetAbstractLevelRepresentation(DataFileRecord dataFileRecord)
 		{
-			string byteRecord=Encoding.UTF8.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
-			string[] tokens=byteRecord.Split('\0');
+			string recordText=Encoding.UTF8.GetString(dataFileRecord.byteRecord,0,dataFileRecord.byteRecord.Length);
+			string[] tokens=recordText.Split('\0');
 
 			ProjectStatusRecord oneProjectStatusRecord=new ProjectStatusRecord();
 			
