@@ -529,7 +529,7 @@ namespace PPMAdv
 			this.Text=APP_NAME;
 			// The first entry is kept here because the same dialog is reused and cleared for the
 			// confirmation.
-			string passwd1=((TextBox)dlg.txtPassword).Text;
+			string passwd1=dlg.txtPassword.Text;
 
 			// prompt for password confirmation
 			dlg.lblEnterPassword.Text="Please retype new password:";
@@ -551,7 +551,7 @@ namespace PPMAdv
 			this.Text=APP_NAME;
 
 			// make sure the passwords match
-			string passwd2=((TextBox)dlg.txtPassword).Text;
+			string passwd2=dlg.txtPassword.Text;
 			if(passwd1 != passwd2)
 			{
 				MessageBox.Show("Passwords don't match","PPM - Change Password",MessageBoxButtons.OK,MessageBoxIcon.Warning,MessageBoxDefaultButton.Button1);

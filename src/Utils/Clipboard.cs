@@ -56,11 +56,7 @@ namespace PPMAdv.Utils
 
 		{
 
-			IntPtr hReturn = IntPtr.Zero;
-
-			hReturn = LocalAllocCE((int)uFlags,uBytes);
-
-			return hReturn;
+			return LocalAllocCE((int)uFlags,uBytes);
 
 		}
 
